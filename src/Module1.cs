@@ -4,142 +4,142 @@ using System.Security;
 
 internal unsafe partial class Module1
 {
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double sin(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glEnable(uint cap);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glTranslatef(float x, float y, float z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glVertexPointer(int size, uint type, int stride, void* pointer);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glLineWidth(float width);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glVertex3f(float x, float y, float z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glScalef(float x, float y, float z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glBlendFunc(uint sfactor, uint dfactor);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPushMatrix();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glDisableClientState(uint array);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPopMatrix();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glBegin(uint mode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glDisable(uint cap);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glVertex3d(double x, double y, double z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glNormal3f(float x, float y, float z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glEnd();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double cos(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glDrawElements(uint mode, int count, uint type, void* indices);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glEnableClientState(uint array);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void* memcpy(void* destination, void* source, uint size);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double fabs(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double asin(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double acos(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double sqrt(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern double atan2(double y, double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _isnan(double x);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void delete(void* block);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _strcmpi(sbyte* string1, sbyte* string2);
@@ -153,232 +153,232 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     public static extern bool BulletWrapperHelperLoad(BulletWrapperHelper* helper, sbyte* fileName);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void* @new(uint size);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glMultMatrixf(float* m);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glClipPlane(uint plane, double* equation);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glColor4f(float red, float green, float blue, float alpha);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glRotatef(float angle, float x, float y, float z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glColor3f(float red, float green, float blue);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPolygonMode(uint face, uint mode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int rand();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPolygonOffset(float factor, float units);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPointSize(float size);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int memmove_s(void* destination, uint numberOfElements, void* source, uint count);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glMaterialfv(uint face, uint pname, float* parameters);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glLoadIdentity();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glFlush();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("glu32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void gluPickMatrix(double x, double y, double width, double height, int* viewport);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glColor4fv(float* v);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glViewport(int x, int y, int width, int height);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glMatrixMode(uint mode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glLightModeli(uint pname, int param);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glInitNames();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glLoadName(uint name);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int glRenderMode(uint mode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glRectf(float x1, float y1, float x2, float y2);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern HDC__* GetDC(HWND__* hWnd);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glReadPixels(int x, int y, int width, int height, uint format, uint type, void* pixels);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void* memset(void* destination, int value, uint size);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glLoadMatrixf(float* m);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int wglMakeCurrent(HDC__* deviceContext, HGLRC__* renderingContext);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glDepthMask(byte flag);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glShadeModel(uint mode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glPushName(uint name);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glFinish();
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("glu32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void gluPerspective(double fovy, double aspect, double zNear, double zFar);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glVertex3i(int x, int y, int z);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glOrtho(double left, double right, double bottom, double top, double zNear, double zFar);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int ChoosePixelFormat(HDC__* deviceContext, tagPIXELFORMATDESCRIPTOR* descriptor);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int SetPixelFormat(HDC__* deviceContext, int format, tagPIXELFORMATDESCRIPTOR* descriptor);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glGetDoublev(uint pname, double* parameters);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glClearColor(float red, float green, float blue, float alpha);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int SwapBuffers(HDC__* deviceContext);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glClear(uint mask);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glSelectBuffer(int size, uint* buffer);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glDepthFunc(uint func);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern HGLRC__* wglCreateContext(HDC__* deviceContext);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("glu32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int gluUnProject(double winx, double winy, double winz, double* model, double* proj, int* view, double* objx, double* objy, double* objz);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("opengl32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void glGetIntegerv(uint pname, int* parameters);
@@ -447,10 +447,16 @@ internal unsafe partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern void CProfileNodeDestruct(CProfileNode* profileNode);
 
-    [DllImport("", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint milliseconds);
+
+    internal const double ajs = 3.1415926535897931;
+
+    internal const double ako = 3.1415926535897931;
+
+    internal const float akk = 1.1920929E-07f;
 
     internal static float cosf(float _X)
     {
@@ -618,6 +624,27 @@ internal unsafe partial class Module1
 
         glEnd();
         glLineWidth(1.0f);
+    }
+
+    internal static void DrawCube(float size)
+    {
+        float* vertices = stackalloc float[]
+        {
+            -0.5f, -0.5f, -0.5f, 0.5f, -0.5f, -0.5f, 0.5f, 0.5f, -0.5f, -0.5f, 0.5f, -0.5f,
+            -0.5f, -0.5f, 0.5f, 0.5f, -0.5f, 0.5f, 0.5f, 0.5f, 0.5f, -0.5f, 0.5f, 0.5f
+        };
+        byte* indices = stackalloc byte[]
+        {
+            0, 3, 2, 1, 4, 5, 6, 7, 0, 1, 5, 4, 3, 7, 6, 2, 0, 4, 7, 3, 1, 2, 6, 5
+        };
+
+        glPushMatrix();
+        glScalef(size, size, size);
+        glEnableClientState(32884/*GL_VERTEX_ARRAY*/);
+        glVertexPointer(3, 5126/*GL_FLOAT*/, 0, vertices);
+        glDrawElements(7/*GL_QUADS*/, 24, 5121/*GL_UNSIGNED_BYTE*/, indices);
+        glDisableClientState(32884/*GL_VERTEX_ARRAY*/);
+        glPopMatrix();
     }
 
     internal static float GetPitch(Camera* camera)
@@ -789,6 +816,54 @@ internal unsafe partial class Module1
         return b;
     }
 
+    internal static Camera* InitCamera(Camera* camera)
+    {
+        InitVector3D((Vector3D*)camera);
+        InitVector3D((Vector3D*)((byte*)camera + 28), 0.0f, 0.0f, 10.0f);
+        InitVector3D((Vector3D*)((byte*)camera + 40));
+        SetFixedUp(camera, false);
+        ecr(camera);
+        return camera;
+    }
+
+    internal static void ecr(Camera* camera)
+    {
+        Quaternion rotation;
+        Matrix4x4 matrix;
+        SetFromEulerAngles(&rotation, (Vector3D*)camera);
+        ToMatrix(&rotation, &matrix);
+        float* axes = GetData(&matrix);
+        InitVector3D((Vector3D*)((byte*)camera + 88), axes);
+        InitVector3D((Vector3D*)((byte*)camera + 100), axes + 4);
+        InitVector3D((Vector3D*)((byte*)camera + 112), axes + 8);
+
+        Vector3D offset;
+        Subtract((Vector3D*)((byte*)camera + 28), &offset, (Vector3D*)((byte*)camera + 40));
+        float* o = (float*)&offset;
+        float* eye = (float*)((byte*)camera + 16);
+        float* target = (float*)((byte*)camera + 40);
+        for (int i = 0; i < 3; ++i)
+        {
+            eye[i] = target[i] + axes[i] * o[0] + axes[i + 4] * o[1] + axes[i + 8] * o[2];
+        }
+    }
+
+    internal static void edy(Camera* camera, float distance)
+    {
+        Vector3D offset;
+        Multiply((Vector3D*)((byte*)camera + 112), &offset, distance);
+        Add((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16), &offset);
+        InitVector3D(&offset, 0.0f, 0.0f, distance);
+        Add((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 28), &offset);
+    }
+
+    internal static float ehu(Vector3D* a, Vector3D* b)
+    {
+        Vector3D difference;
+        Subtract(a, &difference, b);
+        return Length(&difference);
+    }
+
     internal static Matrix4x4* InitMatrix(Matrix4x4* matrix)
     {
         SetIdentity(matrix);
@@ -958,6 +1033,31 @@ internal unsafe partial class Module1
         data[0] = ((float*)v)[0];
         data[5] = ((float*)v)[1];
         data[10] = ((float*)v)[2];
+    }
+
+    internal static void eee(Matrix4x4* matrix, Vector3D* translate, Quaternion* rotate, Vector3D* scale)
+    {
+        SetIdentity(matrix);
+        ToMatrix(rotate, matrix);
+        float* data = GetData(matrix);
+        for (int col = 0; col < 3; ++col)
+        {
+            for (int row = 0; row < 3; ++row)
+            {
+                data[row + col * 4] = data[row + col * 4] * ((float*)scale)[col];
+            }
+        }
+        SetTranslation(matrix, translate);
+    }
+
+    internal static void eeo(Matrix4x4* m, Matrix4x4* result, float s)
+    {
+        float* a = GetData(m);
+        float* data = GetData(result);
+        for (int i = 0; i < 16; ++i)
+        {
+            data[i] = a[i] * s;
+        }
     }
 
     internal static float Det2x2(float a1, float a2, float b1, float b2)
