@@ -655,7 +655,7 @@ internal unsafe partial class Module1
     internal static void SetPitch(Camera* camera, float value)
     {
         *(float*)camera = value;
-        ecr(camera);
+        Update(camera);
     }
 
     internal static float GetYaw(Camera* camera)
@@ -666,7 +666,7 @@ internal unsafe partial class Module1
     internal static void SetYaw(Camera* camera, float value)
     {
         ((float*)camera)[1] = value;
-        ecr(camera);
+        Update(camera);
     }
 
     internal static float GetRoll(Camera* camera)
@@ -677,7 +677,7 @@ internal unsafe partial class Module1
     internal static void SetRoll(Camera* camera, float value)
     {
         ((float*)camera)[2] = value;
-        ecr(camera);
+        Update(camera);
     }
 
     internal static Vector3D* GetAngles(Camera* camera, Vector3D* result)
@@ -688,14 +688,14 @@ internal unsafe partial class Module1
 
     internal static float GetDistance(Camera* camera)
     {
-        return ehu((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16));
+        return Distance((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16));
     }
 
     internal static void Zoom(Camera* camera, float value)
     {
-        float distance = ehu((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16));
+        float distance = Distance((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16));
         distance = distance - value;
-        edy(camera, distance);
+        SetDistance(camera, distance);
     }
 
     internal static Vector3D* GetPosition(Camera* camera, Vector3D* result)
@@ -781,13 +781,13 @@ internal unsafe partial class Module1
     internal static void RotateYaw(Camera* camera, float radians)
     {
         ((float*)camera)[1] = ((float*)camera)[1] - radians;
-        ecr(camera);
+        Update(camera);
     }
 
     internal static void RotatePitch(Camera* camera, float radians)
     {
         *(float*)camera = *(float*)camera - radians;
-        ecr(camera);
+        Update(camera);
     }
 
     internal static void RotatePitch(Camera* camera, float radians, float minRadians, float maxRadians)
@@ -795,7 +795,7 @@ internal unsafe partial class Module1
         *(float*)camera = *(float*)camera - radians;
         *(float*)camera = ClampMaximum(*(float*)camera, maxRadians);
         *(float*)camera = ClampMinimum(*(float*)camera, minRadians);
-        ecr(camera);
+        Update(camera);
     }
 
     internal static float ClampMaximum(float a, float b)
@@ -822,11 +822,11 @@ internal unsafe partial class Module1
         InitVector3D((Vector3D*)((byte*)camera + 28), 0.0f, 0.0f, 10.0f);
         InitVector3D((Vector3D*)((byte*)camera + 40));
         SetFixedUp(camera, false);
-        ecr(camera);
+        Update(camera);
         return camera;
     }
 
-    internal static void ecr(Camera* camera)
+    internal static void Update(Camera* camera)
     {
         Quaternion rotation;
         Matrix4x4 matrix;
@@ -848,7 +848,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void edy(Camera* camera, float distance)
+    internal static void SetDistance(Camera* camera, float distance)
     {
         Vector3D offset;
         Multiply((Vector3D*)((byte*)camera + 112), &offset, distance);
@@ -857,7 +857,7 @@ internal unsafe partial class Module1
         Add((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 28), &offset);
     }
 
-    internal static float ehu(Vector3D* a, Vector3D* b)
+    internal static float Distance(Vector3D* a, Vector3D* b)
     {
         Vector3D difference;
         Subtract(a, &difference, b);
