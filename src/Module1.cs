@@ -884,7 +884,7 @@ internal unsafe partial class Module1
 
     internal static Matrix4x4* InitMatrix(Matrix4x4* matrix, Vector3D* translate, Quaternion* rotate, Vector3D* scale)
     {
-        eee(matrix, translate, rotate, scale);
+        SetTransform(matrix, translate, rotate, scale);
         return matrix;
     }
 
@@ -916,7 +916,7 @@ internal unsafe partial class Module1
 
     internal static Matrix4x4* MultiplyScalar(Matrix4x4* result, float s, Matrix4x4* m)
     {
-        eeo(m, result, s);
+        Multiply(m, result, s);
         return result;
     }
 
@@ -1035,7 +1035,7 @@ internal unsafe partial class Module1
         data[10] = ((float*)v)[2];
     }
 
-    internal static void eee(Matrix4x4* matrix, Vector3D* translate, Quaternion* rotate, Vector3D* scale)
+    internal static void SetTransform(Matrix4x4* matrix, Vector3D* translate, Quaternion* rotate, Vector3D* scale)
     {
         SetIdentity(matrix);
         ToMatrix(rotate, matrix);
@@ -1050,9 +1050,9 @@ internal unsafe partial class Module1
         SetTranslation(matrix, translate);
     }
 
-    internal static void eeo(Matrix4x4* m, Matrix4x4* result, float s)
+    internal static void Multiply(Matrix4x4* matrix, Matrix4x4* result, float s)
     {
-        float* a = GetData(m);
+        float* a = GetData(matrix);
         float* data = GetData(result);
         for (int i = 0; i < 16; ++i)
         {
