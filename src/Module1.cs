@@ -452,11 +452,9 @@ internal unsafe partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint milliseconds);
 
-    internal const double ajs = 3.1415926535897931;
+    internal const double M_PI = 3.1415926535897931;
 
-    internal const double ako = 3.1415926535897931;
-
-    internal const float akk = 1.1920929E-07f;
+    internal const float FLT_EPSILON = 1.1920929E-07f;
 
     internal static float cosf(float _X)
     {
@@ -472,18 +470,18 @@ internal unsafe partial class Module1
     {
         for (int i = 1; i <= lats; ++i)
         {
-            float lat0 = (float)(ajs * (-0.5 + (double)(i - 1) / (double)lats));
+            float lat0 = (float)(M_PI * (-0.5 + (double)(i - 1) / (double)lats));
             float z0 = radius * sinf(lat0);
             float zr0 = radius * cosf(lat0);
 
-            float lat1 = (float)(ajs * (-0.5 + (double)i / (double)lats));
+            float lat1 = (float)(M_PI * (-0.5 + (double)i / (double)lats));
             float z1 = radius * sinf(lat1);
             float zr1 = radius * cosf(lat1);
 
             glBegin(8/*GL_QUAD_STRIP*/);
             for (int j = 0; j <= longs; ++j)
             {
-                float lng = (float)(2.0 * ajs * (j - 1) / longs);
+                float lng = (float)(2.0 * M_PI * (j - 1) / longs);
                 float x = cosf(lng);
                 float y = sinf(lng);
                 glNormal3f(x * zr1, y * zr1, z1);
@@ -502,7 +500,7 @@ internal unsafe partial class Module1
         glVertex3f(0.0f, offset + height, 0.0f);
         float x;
         float z;
-        for (float n = 0.0f; n < (float)(ajs * 2.0); n += 0.1f)
+        for (float n = 0.0f; n < (float)(M_PI * 2.0); n += 0.1f)
         {
             x = cosf(n) * width;
             z = sinf(n) * width;
@@ -616,8 +614,8 @@ internal unsafe partial class Module1
         glLineWidth(2.0f);
         glBegin(2/*GL_LINE_LOOP*/);
 
-        float step = (float)(ajs * 0.01f);
-        for (float n = 0.0f; n < (float)(ajs * 2.0); n += step)
+        float step = (float)(M_PI * 0.01f);
+        for (float n = 0.0f; n < (float)(M_PI * 2.0); n += step)
         {
             glVertex3f(sinf(n) * size, 0.0f, cosf(n) * size);
         }
@@ -1356,13 +1354,13 @@ internal unsafe partial class Module1
         if (test > 0.499f * s)
         {
             angles[1] = (float)(2.0 * atan2f(q[0], q[3]));
-            angles[2] = (float)(ako / 2.0);
+            angles[2] = (float)(M_PI / 2.0);
             angles[0] = 0.0f;
         }
         else if (test < -0.499f * s)
         {
             angles[1] = (float)(-2.0 * atan2f(q[0], q[3]));
-            angles[2] = (float)(-ako / 2.0);
+            angles[2] = (float)(-M_PI / 2.0);
             angles[0] = 0.0f;
         }
         else
@@ -1385,7 +1383,7 @@ internal unsafe partial class Module1
             cosom = 1.0f;
         }
         float omega = acosf(cosom);
-        if (fabsf(omega) < akk)
+        if (fabsf(omega) < FLT_EPSILON)
         {
             InitQuaternion(result, from);
             return result;
