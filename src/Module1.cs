@@ -470,11 +470,11 @@ internal unsafe partial class Module1
     {
         for (int i = 1; i <= lats; ++i)
         {
-            float lat0 = (float)(M_PI * (-0.5 + (double)(i - 1) / (double)lats));
+            float lat0 = (float)(M_PI * (-0.5 + (double)(i - 1) / lats));
             float z0 = radius * sinf(lat0);
             float zr0 = radius * cosf(lat0);
 
-            float lat1 = (float)(M_PI * (-0.5 + (double)i / (double)lats));
+            float lat1 = (float)(M_PI * (-0.5 + (double)i / lats));
             float z1 = radius * sinf(lat1);
             float zr1 = radius * cosf(lat1);
 
@@ -691,8 +691,7 @@ internal unsafe partial class Module1
 
     internal static void Zoom(Camera* camera, float value)
     {
-        float distance = Distance((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16));
-        distance = distance - value;
+        float distance = Distance((Vector3D*)((byte*)camera + 40), (Vector3D*)((byte*)camera + 16)) - value;
         SetDistance(camera, distance);
     }
 
@@ -1292,9 +1291,9 @@ internal unsafe partial class Module1
     internal static void ToMatrix(Quaternion* quaternion, Matrix4x4* m)
     {
         float* q = (float*)quaternion;
-        float x2 = (float)(q[0] * 2.0);
-        float y2 = (float)(q[1] * 2.0);
-        float z2 = (float)(q[2] * 2.0);
+        float x2 = q[0] * 2.0f;
+        float y2 = q[1] * 2.0f;
+        float z2 = q[2] * 2.0f;
         float xw2 = x2 * q[3];
         float yw2 = y2 * q[3];
         float zw2 = z2 * q[3];
@@ -1322,14 +1321,14 @@ internal unsafe partial class Module1
     internal static void SetFromEulerAngles(Quaternion* quaternion, Vector3D* v)
     {
         float* angles = (float*)v;
-        float cy = cosf((float)(angles[1] / 2.0));
-        float sy = sinf((float)(angles[1] / 2.0));
+        float cy = cosf(angles[1] / 2.0f);
+        float sy = sinf(angles[1] / 2.0f);
 
-        float cz = cosf((float)(angles[2] / 2.0));
-        float sz = sinf((float)(angles[2] / 2.0));
+        float cz = cosf(angles[2] / 2.0f);
+        float sz = sinf(angles[2] / 2.0f);
 
-        float cx = cosf((float)(angles[0] / 2.0));
-        float sx = sinf((float)(angles[0] / 2.0));
+        float cx = cosf(angles[0] / 2.0f);
+        float sx = sinf(angles[0] / 2.0f);
 
         float cycz = cy * cz;
         float sysz = sy * sz;
